@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Threading;
 using System.Windows.Forms;
-using Renbevel.Globalization;
 
 namespace Renbevel.Globalization.Example
 {

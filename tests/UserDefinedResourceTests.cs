@@ -7,7 +7,7 @@ namespace Renbevel.Globalization.Tests
 {
 	public class UserDefinedResourceTests
 	{
-		private static string WriteFolder(string rootText, string germanText)
+		private static void WriteFolder(string rootText, string germanText)
 		{
 			string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 			Directory.CreateDirectory(Path.Combine(folder, "de"));
@@ -18,7 +18,6 @@ namespace Renbevel.Globalization.Tests
 			}
 			wUserDefinedResourceManager.startUpPath = folder;
 			wUserDefinedResourceManager.clearResources();
-			return folder;
 		}
 
 		[Fact]
