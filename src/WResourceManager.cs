@@ -37,8 +37,8 @@ namespace Renbevel.Globalization
 		}
 
 		/// <summary>
-		/// Returns an empty string for a null key or a failed lookup, but null for a key the
-		/// resources lack; callers tell these apart.
+		/// Returns an empty string for a null key, but null for a key the resources lack or a failed
+		/// lookup; callers then show the unlocalized text.
 		/// </summary>
 		public static string getString(string sResId)
 		{
@@ -52,6 +52,7 @@ namespace Renbevel.Globalization
 			}
 			catch(System.Exception)
 			{
+				retString = null;
 			}
 
 			return retString;
@@ -212,6 +213,9 @@ namespace Renbevel.Globalization
 									m_Resources.Add(new Resource(System.Convert.ToInt32(line.Substring(0, splitIndex)), line.Substring(splitIndex + 1)));
 								}
 								catch (FormatException)
+								{
+								}
+								catch (OverflowException)
 								{
 								}
 							}
