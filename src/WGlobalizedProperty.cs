@@ -90,13 +90,13 @@ namespace Renbevel.Globalization
 				string resDisplayName = "";
 				string resID;
 
-				foreach(System.Attribute att1 in mBasePropertyDescriptor.Attributes)
+				foreach(System.Attribute attribute in mBasePropertyDescriptor.Attributes)
 				{
 					// Exact type match, so attributes derived from WGlobalizedPropertyAttribute
 					// are not found.
-					if(att1.GetType().Equals(typeof(WGlobalizedPropertyAttribute)  ))
+					if(attribute.GetType().Equals(typeof(WGlobalizedPropertyAttribute)  ))
 					{
-						resDisplayName = ((WGlobalizedPropertyAttribute)att1).Name;
+						resDisplayName = ((WGlobalizedPropertyAttribute)attribute).Name;
 						break;
 					}
 				}
@@ -121,11 +121,11 @@ namespace Renbevel.Globalization
 			get
 			{
 				string resDescription = "";
-				foreach(System.Attribute att1 in mBasePropertyDescriptor.Attributes)
+				foreach(System.Attribute attribute in mBasePropertyDescriptor.Attributes)
 				{
-					if(att1.GetType().Equals(typeof(WGlobalizedPropertyAttribute)  ))
+					if(attribute.GetType().Equals(typeof(WGlobalizedPropertyAttribute)  ))
 					{
-						resDescription =  ((WGlobalizedPropertyAttribute)att1).Description;
+						resDescription =  ((WGlobalizedPropertyAttribute)attribute).Description;
 						break;
 					}
 				}
