@@ -88,7 +88,7 @@ namespace Renbevel.Globalization
 			get
 			{
 				string resDisplayName = "";
-				string resID;
+				string resText;
 
 				foreach(System.Attribute attribute in mBasePropertyDescriptor.Attributes)
 				{
@@ -107,10 +107,10 @@ namespace Renbevel.Globalization
 					resDisplayName = mBasePropertyDescriptor.DisplayName;
 				}
       
-				resID = WResourceManager.getString(resDisplayName);
+				resText = WResourceManager.getString(resDisplayName);
 				// A key missing from the resources gives null and shows the base display name, not
 				// the attribute key. An empty string from getString is shown as it is.
-				mLocalizedName = resID != null ? resID : mBasePropertyDescriptor.DisplayName;
+				mLocalizedName = resText != null ? resText : mBasePropertyDescriptor.DisplayName;
 	
 				return mLocalizedName;
 			}
@@ -134,9 +134,9 @@ namespace Renbevel.Globalization
 					resDescription = mBasePropertyDescriptor.Description;
 				}
 
-				string resID = WResourceManager.getString(resDescription);
+				string resText = WResourceManager.getString(resDescription);
        
-				mLocalizedDescription = resID != null ? resID : mBasePropertyDescriptor.Description;
+				mLocalizedDescription = resText != null ? resText : mBasePropertyDescriptor.Description;
 
 				return mLocalizedDescription;
 			}
